@@ -1,5 +1,4 @@
 // Stand-in for Silverlight 4's controls and shapes: the ones that the project's code and XAML use.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

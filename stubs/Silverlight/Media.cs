@@ -1,6 +1,5 @@
 // Stand-in for Silverlight 4's System.Windows.Media and its animation types: values only, nothing is
 // drawn and no animation clock runs. A begun Storyboard is kept by the plug-in part for the host to read.
-using System;
 using System.Collections.Generic;
 using SilverlightStandIn;
 

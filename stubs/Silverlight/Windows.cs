@@ -1,12 +1,10 @@
 // Stand-in for Silverlight 4's System.Windows: the types and members that the project's code and XAML
 // use. It draws nothing and has no layout: an element's actual size is its Width/Height where set.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
-using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;

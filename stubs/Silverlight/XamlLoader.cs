@@ -2,7 +2,6 @@
 // project's .xaml files use: elements of the presentation namespace and of clr-namespace, x:Name,
 // attributes as values, events bound to the root's methods, property elements, content, DataTemplate
 // and {Binding Path}.
-using System;
 using System.Collections;
 using System.Globalization;
 using System.Linq;
