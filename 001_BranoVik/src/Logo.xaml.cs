@@ -304,7 +304,7 @@ namespace BranoVik
 
             
 
-            Point pos = args.GetPosition((UIElement)args.OriginalSource);
+            Point pos = args.GetPosition((UIElement)c3DInteraction);
 
             // -1 at the top edge, 0 at the centre, +1 at the bottom. With a height of 400, below
             // -0.9 means the top 20 px.
