@@ -95,7 +95,8 @@ namespace BranoVik
             scaleTransform.ScaleY = scale;
 
 
-            // Keep the rotation first: RS animates it through the path index Children[0].
+            // Keep the rotation first: RotationStoryboard animates it through the path index
+            // Children[0].
             transformGroup.Children.Add(rotateTransform);
             transformGroup.Children.Add(scaleTransform);
 
@@ -113,7 +114,7 @@ namespace BranoVik
 
             // Whole turns over 20 seconds, for example 2 gives 720 degrees. Because each pass ends
             // on a multiple of 360, restarting from 0 on repeat shows no jump.
-            Storyboard tmpSB = RS(this.c, 360 * randomCounter);
+            Storyboard tmpSB = RotationStoryboard(this.c, 360 * randomCounter);
 
             tmpSB.RepeatBehavior = RepeatBehavior.Forever;
             tmpSB.Begin();
@@ -128,34 +129,34 @@ namespace BranoVik
 
 
 
-        private Storyboard RS(DependencyObject o, int angle)
+        private Storyboard RotationStoryboard(DependencyObject target, int angle)
         {
             Storyboard sb = new Storyboard();
 
-            DoubleAnimationUsingKeyFrames rs = this.GA(o, "(UIElement.RenderTransform).(TransformGroup.Children)[0].(RotateTransform.Angle)", angle, 20);
+            DoubleAnimationUsingKeyFrames rotation = this.KeyFrameAnimation(target, "(UIElement.RenderTransform).(TransformGroup.Children)[0].(RotateTransform.Angle)", angle, 20);
 
-            sb.Children.Add(rs);
+            sb.Children.Add(rotation);
 
             return sb;
         }
 
         /// <summary>
-        /// One keyframe with no start value animates from the property's current value to e over s
-        /// seconds. A spline frame without a KeySpline moves linearly.
+        /// One keyframe with no start value animates from the property's current value to value
+        /// over the given seconds. A spline frame without a KeySpline moves linearly.
         /// </summary>
-        private DoubleAnimationUsingKeyFrames GA(DependencyObject o, string p, double e, double s)
+        private DoubleAnimationUsingKeyFrames KeyFrameAnimation(DependencyObject target, string propertyPath, double value, double seconds)
         {
             DoubleAnimationUsingKeyFrames frames = new DoubleAnimationUsingKeyFrames();
 
             frames.BeginTime = TimeSpan.FromSeconds(0);
 
-            Storyboard.SetTarget(frames, o);
-            Storyboard.SetTargetProperty(frames, new PropertyPath(p));
+            Storyboard.SetTarget(frames, target);
+            Storyboard.SetTargetProperty(frames, new PropertyPath(propertyPath));
 
             SplineDoubleKeyFrame frame = new SplineDoubleKeyFrame();
 
-            frame.KeyTime = TimeSpan.FromSeconds(s);
-            frame.Value = e;
+            frame.KeyTime = TimeSpan.FromSeconds(seconds);
+            frame.Value = value;
 
             frames.KeyFrames.Add(frame);
 
