@@ -47,8 +47,7 @@ namespace BranoVik
         /// </summary>
         private void InitAnimationLogo()
         {
-            Uri verseUri = new Uri("silverlightLogoLoop.wmv", UriKind.Relative);
-            silverlightLogoLoop_wmv.Source = verseUri;
+            silverlightLogoLoop_wmv.Source = new Uri("silverlightLogoLoop.wmv", UriKind.Relative);
 
             ActualAnimationRunning = "silverlightLogoLoop_wmv";
             silverlightLogoLoop_wmv.MediaEnded += new RoutedEventHandler(silverlightLogoLoop_wmv_MediaEnded);
@@ -181,7 +180,6 @@ namespace BranoVik
             double y;
 
             int counter = 0;
-            double lastAngle = 0;
             int writerPosition = 0;
             int angle = 360;
             int step = 6;
@@ -224,8 +222,6 @@ namespace BranoVik
                 // Rotating by the same angle as the position keeps each letter upright relative to
                 // the circle, with its top facing outward.
                 rotate.Angle = angleToWrite + 45;
-                double fromAngle = rotate.Angle;
-                lastAngle = rotate.Angle;
 
                 transformGroup.Children.Add(rotate);
 
@@ -305,7 +301,7 @@ namespace BranoVik
 
             
 
-            Point pos = args.GetPosition((UIElement)c3DInteraction);
+            Point pos = args.GetPosition(c3DInteraction);
 
             // -1 at the top edge, 0 at the centre, +1 at the bottom. With a height of 400, below
             // -0.9 means the top 20 px.
@@ -437,8 +433,8 @@ namespace BranoVik
         {
             Point tiltMoveOffset = new Point();
 
-            tiltMoveOffset.X = args.GetPosition((UIElement)c3DInteraction).X / c3DInteraction.RenderSize.Width;
-            tiltMoveOffset.Y = args.GetPosition((UIElement)c3DInteraction).Y / c3DInteraction.RenderSize.Height;
+            tiltMoveOffset.X = args.GetPosition(c3DInteraction).X / c3DInteraction.RenderSize.Width;
+            tiltMoveOffset.Y = args.GetPosition(c3DInteraction).Y / c3DInteraction.RenderSize.Height;
         }
         #endregion
     }
