@@ -40,10 +40,10 @@ namespace TEE2010SLShowcase.ViewModel
             
             // Every item shares the same two brush instances, so changing one brush changes it for
             // all items.
-            List<Item> ms = new List<Item>();
+            List<Item> items = new List<Item>();
 
             // Items keep this insertion order.
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "Demo Kit (cloud)",
                 PictureLink = ImageFolder + @"UXKit.png",
@@ -53,7 +53,7 @@ namespace TEE2010SLShowcase.ViewModel
                  HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "Bing Maps",
                 PictureLink = ImageFolder + @"BingMaps.png",
@@ -63,7 +63,7 @@ namespace TEE2010SLShowcase.ViewModel
                 HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "Bing Maps StreetSide",
                 PictureLink = ImageFolder + @"BingMaps-StreetSide.png",
@@ -73,7 +73,7 @@ namespace TEE2010SLShowcase.ViewModel
                 HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "Photosynth",
                 PictureLink = ImageFolder + "Photosynth.PNG",
@@ -83,7 +83,7 @@ namespace TEE2010SLShowcase.ViewModel
                 HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "Wedding Venue Pivot",
                 PictureLink = ImageFolder + "WeddingPlacesPivot.png",
@@ -93,7 +93,7 @@ namespace TEE2010SLShowcase.ViewModel
                 HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "Miss Schweiz Pivot",
                 PictureLink = ImageFolder + "MissSchweizPivot.png",
@@ -103,7 +103,7 @@ namespace TEE2010SLShowcase.ViewModel
                 HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "Big Buck Bunny",
                 PictureLink = ImageFolder + "IISNet-SmoothStreaming.png",
@@ -113,7 +113,7 @@ namespace TEE2010SLShowcase.ViewModel
                 HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "Level3 Smooth",
                 PictureLink = ImageFolder + "Level3-Smooth.png",
@@ -123,7 +123,7 @@ namespace TEE2010SLShowcase.ViewModel
                 HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "Worldwide Telescope",
                 PictureLink = ImageFolder + "WorldWideTelescope.png",
@@ -133,7 +133,7 @@ namespace TEE2010SLShowcase.ViewModel
                 HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "Yosemite",
                 PictureLink = ImageFolder + "Yosemite.png",
@@ -143,7 +143,7 @@ namespace TEE2010SLShowcase.ViewModel
                 HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "Miss Schweiz",
                 PictureLink = ImageFolder + "MissSchweiz.png",
@@ -153,7 +153,7 @@ namespace TEE2010SLShowcase.ViewModel
                 HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "Zermatt",
                 PictureLink = ImageFolder + "Zermatt.png",
@@ -163,7 +163,7 @@ namespace TEE2010SLShowcase.ViewModel
                 HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "UNHCR",
                 PictureLink = ImageFolder + "UNHCR.png",
@@ -173,7 +173,7 @@ namespace TEE2010SLShowcase.ViewModel
                 HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "Seesmic",
                 PictureLink = ImageFolder + "Seesmic.png",
@@ -183,7 +183,7 @@ namespace TEE2010SLShowcase.ViewModel
                 HeaderBrush = headerBrush
             });
 
-            ms.Add(new Item()
+            items.Add(new Item()
             {
                 Name = "TED",
                 PictureLink = ImageFolder + "TED.png",
@@ -194,7 +194,7 @@ namespace TEE2010SLShowcase.ViewModel
             });
 
             // Items returns this same list object, so callers can add, remove or reorder demos.
-            _items = ms;
+            _items = items;
         }
         /// <summary>
         /// Plain data holder: setters raise no change notification, so bindings do not see values
