@@ -76,7 +76,7 @@ namespace TEE2010SLShowcase
                 var Elapsed = (DateTime.Now - DateTimeLastDemo).TotalSeconds;
                 if (Elapsed >= SecondsToAdvanceToNextDemo)
                 {
-                    //Change  //Change Item
+                    //Change Item
                     var Index = FlowCover3D.SelectedIndex;
                     var Max = FlowCover3D.Items.Count();
                     var Next = Index + 1;
